@@ -89,6 +89,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
         AndroidAdMob.Client.OnInterstitialLeftApplication += OnInterstisialsLeftApplication;
         AndroidAdMobController.Instance.OnRewardedVideoLoaded += this.HandleOnRewardedVideoLoaded;
         AndroidAdMobController.Instance.OnRewardedVideoAdClosed += this.HandleOnRewardedVideoAdClosed;
+        AndroidAdMobController.Instance.OnRewardedVideoAdFailedToLoad += this.HandleOnRewardedVideoAdFailedToLoad;
         AndroidAdMobController.Instance.OnRewardedVideoAdLeftApplication += this.HandleOnRewardedVideoAdLeftApplication;
         AndroidAdMobController.Instance.OnRewardedVideoStarted += this.HandleOnRewardedVideoAdStarted;
         AndroidAdMobController.Instance.OnRewarded += this.HandleRewardBasedVideoRewarded;
