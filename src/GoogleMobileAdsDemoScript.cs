@@ -151,8 +151,9 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
         if (IsRewardedVideoAdReady)
         {
             AndroidAdMobController.Instance.ShowRewardedVideo();
-            // A new load starts right after showing, so the ready flag depends on the loaded
-            // callback rather than on this call.
+            // The shown video is spent; the new load started right after it sets the ready flag
+            // again through the loaded callback.
+            IsRewardedVideoAdReady = false;
             LoadRewardedVideoAd();
 
         }
@@ -237,9 +238,8 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 
     void HandleOnRewardedVideoAdClosed()
     {
-        // Closing without a reward leaves the load started in Show_R as the source of the next
-        // ready flag.
-        IsRewardedVideoAdReady = false;
+        // The ready flag was cleared in Show_R; the load started there may already have set it
+        // again, so closing leaves it.
 
       }
 

@@ -1,5 +1,6 @@
 // Stand-in for the AdMob plug-in for Android: it reaches no ad network. A load is answered on a
-// later frame, filled while its unit ID is set and Fill is on; what is shown is written out.
+// later frame, filled while its unit ID is set and Fill is on; what is shown is written out. A
+// video pays at once and is closed on the next frame.
 using System;
 using UnityEngine;
 
@@ -37,7 +38,7 @@ public class AndroidAdMobController : MonoBehaviour
     public event Action OnRewardedVideoLoaded, OnRewardedVideoAdFailedToLoad, OnRewardedVideoAdClosed, OnRewardedVideoAdLeftApplication, OnRewardedVideoStarted;
     public event Action<object, int> OnRewarded;
     string bannersUnitID, interstitialUnitID, rewardedVideoUnitID;
-    bool interstitialLoading, interstitialLoaded, showInterstitialOnLoad, rewardedVideoLoading, rewardedVideoLoaded;
+    bool interstitialLoading, interstitialLoaded, showInterstitialOnLoad, rewardedVideoLoading, rewardedVideoLoaded, rewardedVideoClosing;
     int bannerCount;
 
     public static AndroidAdMobController Instance
@@ -83,6 +84,11 @@ public class AndroidAdMobController : MonoBehaviour
             rewardedVideoLoaded = Fill && rewardedVideoUnitID != null;
             (rewardedVideoLoaded ? OnRewardedVideoLoaded : OnRewardedVideoAdFailedToLoad)?.Invoke();
         }
+        if (rewardedVideoClosing)
+        {
+            rewardedVideoClosing = false;
+            OnRewardedVideoAdClosed?.Invoke();
+        }
     }
 
     public void ShowInterstitialAd()
@@ -104,7 +110,7 @@ public class AndroidAdMobController : MonoBehaviour
             Console.WriteLine("rewarded video shown");
             OnRewardedVideoStarted?.Invoke();
             OnRewarded?.Invoke(this, 1);
-            OnRewardedVideoAdClosed?.Invoke();
+            rewardedVideoClosing = true;
         }
     }
 
