@@ -201,11 +201,11 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
     {
         banner.Show();
     }
-    void B2Refresh()
+    void RefreshBanner()
     {
         banner.Refresh();
     }
-    void B2Destrouy()
+    void DestroyBanner()
     {
         // The banner is destroyed by id and the reference cleared, so Hide, Show and Refresh must
         // not be called afterwards without creating a new one.
